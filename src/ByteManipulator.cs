@@ -891,9 +891,11 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.Common
         }
 
         /// <summary>
-        /// Treats the list as one big number with the most significant byte first, and shifts it
-        /// right by shift bits, which must be 1 to 7. A shift of 8 or more leaves the mask as 0 or
-        /// the carry shift negative.
+        /// Treats the list as one big number with the least significant byte first (the last element
+        /// is the most significant), shifts it right by shift bits, which must be 1 to 7, and returns
+        /// the result with the most significant byte first and leading zero bytes dropped; for
+        /// example, { 0x34, 0x12 } shifted by 4 gives { 0x01, 0x23 }. A shift of 8 or more leaves
+        /// the mask as 0 or the carry shift negative.
         /// </summary>
         public static List<byte> ShiftByteListRight(List<byte> bytes, int shift)
         {

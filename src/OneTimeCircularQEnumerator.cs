@@ -289,9 +289,10 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.Common
         /// </summary>
         public void Reset()
         {
-            // Reset does not clear wrapped. If it is called after a wrap, the later moves compare
-            // against dataTail as though they were already in the lower run.
+            // wrapped is cleared too, so the moves after a Reset cross the wrap again instead of
+            // comparing against dataTail as though they were already in the lower run.
             curPos = dataHead;
+            wrapped = false;
         }
 
         /// <summary>

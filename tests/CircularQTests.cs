@@ -23,6 +23,9 @@ namespace Zentevik.Obtedex.TherapyDataContainers.Tests
             return (OneTimeCircularQEnumerator)new DataBlockAsCircularQ(Buffer, 0, 9, 7, 2).GetEnumerator();
         }
 
+        /// <summary>
+        /// Reads Current, then moves on until MoveNext returns false.
+        /// </summary>
         private static List<byte> ReadToEnd(IEnumerator enumerator)
         {
             List<byte> read = new List<byte> { (byte)enumerator.Current };
@@ -117,11 +120,15 @@ namespace Zentevik.Obtedex.TherapyDataContainers.Tests
 
         #endregion
 
+        #region Errors
+
         [Fact]
         public void HeadOrTailOutsideTheBlockThrows()
         {
             Assert.Throws<IndexOutOfRangeException>(() => new DataBlockAsCircularQ(Buffer, 2, 6, 7, 3));
             Assert.Throws<IndexOutOfRangeException>(() => new DataBlockAsCircularQ(Buffer, 2, 6, 5, 1));
         }
+
+        #endregion
     }
 }

@@ -260,9 +260,9 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.Common
 
             if (msbPosition < lsbPosition)
             {
-                throw new ArgumentException("msbPosition",
+                throw new ArgumentException(
                     "The msb position must be greater than or equal to the lsb position." +
-                    " The specified value was " + msbPosition + ".");
+                    " The specified value was " + msbPosition + ".", "msbPosition");
             }
 
 

@@ -891,11 +891,10 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.Common
         }
 
         /// <summary>
-        /// Treats the list as one big number with the least significant byte first (the last element
-        /// is the most significant), shifts it right by shift bits, which must be 1 to 7, and returns
-        /// the result with the most significant byte first and leading zero bytes dropped; for
-        /// example, { 0x34, 0x12 } shifted by 4 gives { 0x01, 0x23 }. A shift of 8 or more leaves
-        /// the mask as 0 or the carry shift negative.
+        /// Treats the list as one big number with the most significant byte first, shifts it right
+        /// by shift bits, which must be 1 to 7, and returns the result in the same order with
+        /// leading zero bytes dropped; for example, { 0x12, 0x34 } shifted by 4 gives
+        /// { 0x01, 0x23 }. A shift of 8 or more leaves the mask as 0 or the carry shift negative.
         /// </summary>
         public static List<byte> ShiftByteListRight(List<byte> bytes, int shift)
         {
@@ -908,9 +907,9 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.Common
             List<byte> shifted = new List<byte>();
             byte rightBits = 0;
             byte mask = selectByteWideBitMask(shift);
-            // Walking from the last element, the low bits of each byte are carried into the top of
-            // the next output byte. The output is built in the reverse order of the input.
-            for (int index = bytes.Count - 1; index >= 0; index--)
+            // Walking from the first element, the low bits of each byte are carried into the top of
+            // the next, less significant, output byte.
+            for (int index = 0; index < bytes.Count; index++)
             {
                 byte byteRight = (byte)(bytes[index] >> shift);
 
@@ -918,7 +917,7 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.Common
                 rightBits = (byte)((bytes[index] & mask) << (8 - shift));
 
                 // Zero bytes are skipped until the first nonzero one, so leading zeros in the
-                // output (in its reversed order) are dropped.
+                // output are dropped.
                 if (shifted.Count != 0 || byteRight != 0)
                 {
                     shifted.Add(byteRight);

@@ -341,9 +341,8 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.Common
                     }   // still in the upper section of the data
                     else if (curPos == upperBoundary)
                     {
-                        // wrapped is set before the tail check, so even when the move fails here,
-                        // HowManyBytesRemain and ReWind afterwards see the enumeration as wrapped.
-                        wrapped = true;
+                        // wrapped is set only when the move reaches the lower boundary, so a failed
+                        // move here leaves HowManyBytesRemain and ReWind on the upper run.
                         if (dataTail == lowerBoundary)
                         {
                             roomForMove = false;
@@ -352,6 +351,7 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.Common
                         {
                             // this is the position when the addressing moves to the bottom of the blockm but no byte has been
                             // accessed yet.
+                            wrapped = true;
                             curPos = (int)lowerBoundary;
                         }
                     } // end if curPos is at the upperBoundary.

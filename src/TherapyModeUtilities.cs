@@ -43,6 +43,7 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.Common
                 case TherapyModes.AutoCPAP_CFlex:
                 case TherapyModes.AutoBiPAP_BiFlex:
                 case TherapyModes.AutoCPAP_AFlex:
+                case TherapyModes.AutoCPAP_EZ:
                 case TherapyModes.AutoBiPAPn:
                 case TherapyModes.AutoCPAP_Premium:
                 case TherapyModes.AutoTrial:

@@ -163,9 +163,11 @@ namespace Zentevik.Obtedex.TherapyDataContainers.Tests
         }
 
         [Fact]
-        public void ShiftByteListRightReadsLeastSignificantFirstAndReturnsMostSignificantFirst()
+        public void ShiftByteListRightCarriesIntoTheLessSignificantByteAndKeepsTheOrder()
         {
-            Assert.Equal(new byte[] { 0x01, 0x23 }, ByteManipulator.ShiftByteListRight(new List<byte> { 0x34, 0x12 }, 4));
+            Assert.Equal(new byte[] { 0x01, 0x23 }, ByteManipulator.ShiftByteListRight(new List<byte> { 0x12, 0x34 }, 4));
+            // A zero low byte stays and takes the carried bits.
+            Assert.Equal(new byte[] { 0x01, 0x20 }, ByteManipulator.ShiftByteListRight(new List<byte> { 0x12, 0x00 }, 4));
             // Leading zero bytes are dropped, down to a single zero.
             Assert.Equal(new byte[] { 0x80 }, ByteManipulator.ShiftByteListRight(new List<byte> { 0x00, 0x01, 0x00 }, 1));
             Assert.Equal(new byte[] { 0x00 }, ByteManipulator.ShiftByteListRight(new List<byte> { 0x01 }, 1));

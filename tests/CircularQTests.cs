@@ -108,6 +108,19 @@ namespace Zentevik.Obtedex.TherapyDataContainers.Tests
         }
 
         [Fact]
+        public void AFailedMoveAtTheUpperBoundaryLeavesTheStreamUnwrapped()
+        {
+            // With the tail on the lower boundary, the moves stop at the upper boundary.
+            OneTimeCircularQEnumerator stream = (OneTimeCircularQEnumerator)new DataBlockAsCircularQ(Buffer, 0, 9, 7, 0).GetEnumerator();
+            ReadToEnd(stream);
+
+            stream.ReWind();
+
+            Assert.True(stream.MoveNext());
+            Assert.Equal((byte)9, stream.Current);
+        }
+
+        [Fact]
         public void ResetAfterAWrapReadsTheWholeStreamAgain()
         {
             OneTimeCircularQEnumerator stream = Wrapping();

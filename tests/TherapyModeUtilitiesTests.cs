@@ -50,6 +50,7 @@ namespace Zentevik.Obtedex.TherapyDataContainers.Tests
         [InlineData(TherapyModes.CPAPCheck, TherapyModeVariantFlags.Auto, true, true, false, false)]
         [InlineData(TherapyModes.CPAPCheck, TherapyModeVariantFlags.None, false, false, true, false)]
         [InlineData(TherapyModes.AutoTrial, TherapyModeVariantFlags.None, true, true, false, false)]
+        [InlineData(TherapyModes.AutoCPAP_EZ, TherapyModeVariantFlags.None, true, false, false, false)]
         public void AutoVariantSplitsTheSinglePressureModes(TherapyModes mode, TherapyModeVariantFlags variant,
             bool auto, bool autoTrial, bool cpapCheck, bool cpap)
         {

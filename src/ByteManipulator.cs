@@ -256,25 +256,25 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.Common
         }
 
         /// <summary>
-        /// byte2 is the first byte in stream order; the parameter names in the callers (lsb, msb)
-        /// do not match this order, so go by position, not by name.
+        /// byte2 is the first byte in stream order; the callers pass their bytes in that order, from
+        /// firstByte to lastByte.
         /// </summary>
         private uint ThreeByteUint(uint byte2, uint byte1, uint byte0)
         {
-            uint twoByteValue = 0;
+            uint threeByteValue = 0;
 
             if (ByteOrderLittleEndian == true)
             {
                 // In little-endian mode the first stream byte is the low byte, so 01 02 03 gives
                 // 0x030201; in big-endian mode the same bytes give 0x010203.
-                twoByteValue = (byte0 << 16) + (byte1 << 8) + byte2;
+                threeByteValue = (byte0 << 16) + (byte1 << 8) + byte2;
             }
             else
             {
-                twoByteValue = (byte2 << 16) + (byte1 << 8) + byte0;
+                threeByteValue = (byte2 << 16) + (byte1 << 8) + byte0;
             }
 
-            return twoByteValue;
+            return threeByteValue;
 
         }
 
@@ -286,11 +286,11 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.Common
         /// <returns>Unsigned integer</returns>
         public uint ThreeByte(byte[] data, int position)
         {
-            uint lsb = data[position];
+            uint firstByte = data[position];
             uint middleValue = data[position + 1];
-            uint msb = data[position + 2];
+            uint lastByte = data[position + 2];
 
-            return ThreeByteUint(lsb, middleValue, msb);
+            return ThreeByteUint(firstByte, middleValue, lastByte);
         }
 
         public byte[] UintToThreeByte(uint value)
@@ -320,7 +320,7 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.Common
         /// <returns>Unsigned integer</returns>
         public uint ThreeByte(OneTimeCircularQEnumerator qEnumerator)
         {
-            uint lsb = Convert.ToUInt32(qEnumerator.Current);
+            uint firstByte = Convert.ToUInt32(qEnumerator.Current);
 
             qEnumerator.MoveNext();
 
@@ -328,11 +328,11 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.Common
 
             qEnumerator.MoveNext();
 
-            uint msb = Convert.ToUInt32(qEnumerator.Current);
+            uint lastByte = Convert.ToUInt32(qEnumerator.Current);
 
             qEnumerator.MoveNext();
 
-            return ThreeByteUint(lsb, middleValue, msb);
+            return ThreeByteUint(firstByte, middleValue, lastByte);
 
         }
 
@@ -344,11 +344,11 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.Common
         /// <returns>Unsigned integer</returns>
         public uint ThreeByte(IList data, int position)
         {
-            uint lsb = Convert.ToUInt32(data[position]);
+            uint firstByte = Convert.ToUInt32(data[position]);
             uint middleValue = Convert.ToUInt32(data[position + 1]);
-            uint msb = Convert.ToUInt32(data[position + 2]);
+            uint lastByte = Convert.ToUInt32(data[position + 2]);
 
-            return ThreeByteUint(lsb, middleValue, msb);
+            return ThreeByteUint(firstByte, middleValue, lastByte);
         }
 
         /// <summary>
@@ -358,15 +358,15 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.Common
         /// <returns>Unsigned integer</returns>
         public uint ThreeByte(IEnumerator enumerator)
         {
-            uint lsb = Convert.ToUInt32(enumerator.Current);
+            uint firstByte = Convert.ToUInt32(enumerator.Current);
             enumerator.MoveNext();
 
             uint middleValue = Convert.ToUInt32(enumerator.Current);
             enumerator.MoveNext();
 
-            uint msb = Convert.ToUInt32(enumerator.Current);
+            uint lastByte = Convert.ToUInt32(enumerator.Current);
 
-            return ThreeByteUint(lsb, middleValue, msb);
+            return ThreeByteUint(firstByte, middleValue, lastByte);
         }
 
         /// <summary>
@@ -377,15 +377,15 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.Common
         /// <returns>Unsigned integer</returns>
         public uint TryThreeByte(ByteEnumerator enumerator)
         {
-            uint lsb = enumerator.CurrentByte;
+            uint firstByte = enumerator.CurrentByte;
             enumerator.TryMoveNext();
 
             uint middleValue = enumerator.CurrentByte;
             enumerator.TryMoveNext();
 
-            uint msb = enumerator.CurrentByte;
+            uint lastByte = enumerator.CurrentByte;
 
-            return ThreeByteUint(lsb, middleValue, msb);
+            return ThreeByteUint(firstByte, middleValue, lastByte);
         }
 
         /// <summary>
@@ -396,15 +396,15 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.Common
         /// <returns>Unsigned integer</returns>
         public uint TryThreeByte(DataEnumerator enumerator)
         {
-            uint lsb = enumerator.CurrentByte;
+            uint firstByte = enumerator.CurrentByte;
             enumerator.TryMoveNext();
 
             uint middleValue = enumerator.CurrentByte;
             enumerator.TryMoveNext();
 
-            uint msb = enumerator.CurrentByte;
+            uint lastByte = enumerator.CurrentByte;
 
-            return ThreeByteUint(lsb, middleValue, msb);
+            return ThreeByteUint(firstByte, middleValue, lastByte);
         }
 
 
@@ -437,12 +437,12 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.Common
         public uint FourByte(byte[] data, int position)
         {
 
-            uint lsb = data[position];
+            uint firstByte = data[position];
             uint middleValueA = data[position + 1];
             uint middleValueB = data[position + 2];
-            uint msb = data[position + 3];
+            uint lastByte = data[position + 3];
 
-            return fourByteUint(lsb, middleValueA, middleValueB, msb);
+            return fourByteUint(firstByte, middleValueA, middleValueB, lastByte);
         }
 
         public byte[] UintToFourByte(uint value)
@@ -473,7 +473,7 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.Common
         /// <returns>Unsigned integer</returns>
         public uint FourByte(OneTimeCircularQEnumerator qEnumerator)
         {
-            uint lsb = Convert.ToUInt32(qEnumerator.Current);
+            uint firstByte = Convert.ToUInt32(qEnumerator.Current);
 
             qEnumerator.MoveNext();
 
@@ -485,11 +485,11 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.Common
 
             qEnumerator.MoveNext();
 
-            uint msb = Convert.ToUInt32(qEnumerator.Current);
+            uint lastByte = Convert.ToUInt32(qEnumerator.Current);
 
             qEnumerator.MoveNext();
 
-            return fourByteUint(lsb, middleValueA, middleValueB, msb);
+            return fourByteUint(firstByte, middleValueA, middleValueB, lastByte);
         }
 
         /// <summary>
@@ -500,12 +500,12 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.Common
         /// <returns>Unsigned integer</returns>
         public uint FourByte(IList data, int position)
         {
-            uint lsb = Convert.ToUInt32(data[position]);
+            uint firstByte = Convert.ToUInt32(data[position]);
             uint middleValueA = Convert.ToUInt32(data[position + 1]);
             uint middleValueB = Convert.ToUInt32(data[position + 2]);
-            uint msb = Convert.ToUInt32(data[position + 3]);
+            uint lastByte = Convert.ToUInt32(data[position + 3]);
 
-            return fourByteUint(lsb, middleValueA, middleValueB, msb);
+            return fourByteUint(firstByte, middleValueA, middleValueB, lastByte);
         }
 
         /// <summary>
@@ -515,7 +515,7 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.Common
         /// <returns>Unsigned integer</returns>
         public uint FourByte(IEnumerator enumerator)
         {
-            uint lsb = Convert.ToUInt32(enumerator.Current);
+            uint firstByte = Convert.ToUInt32(enumerator.Current);
             enumerator.MoveNext();
 
             uint middleValueA = Convert.ToUInt32(enumerator.Current);
@@ -524,9 +524,9 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.Common
             uint middleValueB = Convert.ToUInt32(enumerator.Current);
             enumerator.MoveNext();
 
-            uint msb = Convert.ToUInt32(enumerator.Current);
+            uint lastByte = Convert.ToUInt32(enumerator.Current);
 
-            return fourByteUint(lsb, middleValueA, middleValueB, msb);
+            return fourByteUint(firstByte, middleValueA, middleValueB, lastByte);
         }
 
         /// <summary>
@@ -537,7 +537,7 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.Common
         /// <returns>Unsigned integer</returns>
         public uint TryFourByte(ByteEnumerator enumerator)
         {
-            uint lsb = enumerator.CurrentByte;
+            uint firstByte = enumerator.CurrentByte;
             enumerator.TryMoveNext();
 
             uint middleValueA = enumerator.CurrentByte;
@@ -546,9 +546,9 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.Common
             uint middleValueB = enumerator.CurrentByte;
             enumerator.TryMoveNext();
 
-            uint msb = enumerator.CurrentByte;
+            uint lastByte = enumerator.CurrentByte;
 
-            return fourByteUint(lsb, middleValueA, middleValueB, msb);
+            return fourByteUint(firstByte, middleValueA, middleValueB, lastByte);
         }
 
         /// <summary>
@@ -559,7 +559,7 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.Common
         /// <returns>Unsigned integer</returns>
         public uint TryFourByte(DataEnumerator enumerator)
         {
-            uint lsb = enumerator.CurrentByte;
+            uint firstByte = enumerator.CurrentByte;
             enumerator.TryMoveNext();
 
             uint middleValueA = enumerator.CurrentByte;
@@ -568,9 +568,9 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.Common
             uint middleValueB = enumerator.CurrentByte;
             enumerator.TryMoveNext();
 
-            uint msb = enumerator.CurrentByte;
+            uint lastByte = enumerator.CurrentByte;
 
-            return fourByteUint(lsb, middleValueA, middleValueB, msb);
+            return fourByteUint(firstByte, middleValueA, middleValueB, lastByte);
         }
 
 
@@ -600,7 +600,7 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.Common
         /// <returns> Seven bytes as unsigned long</returns>
         public static ulong sevenByte(ArrayList data, int position)
         {
-            uint lsb = Convert.ToUInt32(data[position]);
+            uint firstByte = Convert.ToUInt32(data[position]);
             position++;
 
             uint byte1 = Convert.ToUInt32(data[position]);
@@ -618,9 +618,9 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.Common
             uint byte5 = Convert.ToUInt32(data[position]);
             position++;
 
-            uint msb = Convert.ToUInt32(data[position]);
+            uint lastByte = Convert.ToUInt32(data[position]);
 
-            return sevenByteUlong(lsb, byte1, byte2, byte3, byte4, byte5, msb);
+            return sevenByteUlong(firstByte, byte1, byte2, byte3, byte4, byte5, lastByte);
         }
 
         /// <summary>

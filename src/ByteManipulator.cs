@@ -252,7 +252,7 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.Common
 
             // byte1 is widened to int with its sign, so the shift gives a negative high part
             // whenever the top bit is set.
-            return (int)((byte1 << 8) + byte0);
+            return (byte1 << 8) + byte0;
         }
 
         /// <summary>
@@ -809,28 +809,28 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.Common
             switch (size)
             {
                 case 1:
-                    mask = 0x1;
+                    mask = mask1B1b;
                     break;
                 case 2:
-                    mask = 0x3;
+                    mask = mask1B2b;
                     break;
                 case 3:
-                    mask = 0x7;
+                    mask = mask1B3b;
                     break;
                 case 4:
-                    mask = 0xf;
+                    mask = mask1B4b;
                     break;
                 case 5:
-                    mask = 0x1f;
+                    mask = mask1B5b;
                     break;
                 case 6:
-                    mask = 0x3f;
+                    mask = mask1B6b;
                     break;
                 case 7:
-                    mask = 0x7f;
+                    mask = mask1B7b;
                     break;
                 case 8:
-                    mask = 0xff;
+                    mask = mask1B8b;
                     break;
                 default:
                     break;

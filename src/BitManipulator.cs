@@ -222,16 +222,16 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.Common
         /// </summary>
         public static ulong DepermuteNumber(ulong sixty4BitResult, byte[] depermutationConfig)
         {
-            ulong deperumutation = 0;
+            ulong depermutation = 0;
             for (int bitcounter = 0; bitcounter <= 63; bitcounter++)
             {
                 if (IsBitSet(sixty4BitResult, (byte)bitcounter))
                 {
-                    deperumutation = BitManipulator.SetBit(deperumutation, depermutationConfig[bitcounter]);
+                    depermutation = BitManipulator.SetBit(depermutation, depermutationConfig[bitcounter]);
                 }
             }
 
-            return deperumutation;
+            return depermutation;
         }
 
         /// <summary>

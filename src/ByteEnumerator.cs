@@ -104,14 +104,14 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.Common
         /// <returns> true if move succeeded, false if did not</returns>
         public bool Move(int count)
         {
-            bool writeOK = true;
+            bool moveOK = true;
             // Stops at the first failed move. A count of zero or less moves nothing and returns
             // true.
-            for (int i = 0; (i < count) && (writeOK != false); ++i)
+            for (int i = 0; (i < count) && (moveOK != false); ++i)
             {
-                writeOK = realEnumerator.MoveNext();
+                moveOK = realEnumerator.MoveNext();
             }
-            return writeOK;
+            return moveOK;
         }
 
         #endregion

@@ -251,12 +251,12 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.Common
         /// <returns> False if cannot move as many as requested</returns>
         public bool PeekMove(int count)
         {
-            bool writeOK = true;
+            bool moveOK = true;
             // MoveNext runs in the iterator part, after the body, so count moves are made. The
             // loop stops on the first failure, which is then returned as false.
-            for (int i = 0; (i < count) && (writeOK != false); writeOK = PeekMoveNext(), ++i) ;
+            for (int i = 0; (i < count) && (moveOK != false); moveOK = PeekMoveNext(), ++i) ;
 
-            return writeOK;
+            return moveOK;
         }
 
         /// <summary>
@@ -279,12 +279,12 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.Common
         /// <returns>False if cannot move as many as requested</returns>
         private bool Move(int count)
         {
-            bool writeOK = true;
+            bool moveOK = true;
             // Any moves that succeeded before a failure are kept, so a failing TryMove leaves the
             // enumerator moved part of the way.
-            for (int i = 0; (i < count) && (writeOK != false); writeOK = MoveNext(), ++i) ;
+            for (int i = 0; (i < count) && (moveOK != false); moveOK = MoveNext(), ++i) ;
 
-            return writeOK;
+            return moveOK;
         }
         #endregion
     }

@@ -54,7 +54,6 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.Common
             get
             {
                 bool retVal = false;
-                Int32 cur = curPos;
 
                 // if the wrapping will happen and wrapping has already occurred, since wrapping will not happen twice
                 // the only legitimate value for cur is < dataTail
@@ -62,7 +61,7 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.Common
                 {
                     if (wrapped )
                     {
-                        if (cur < dataTail)
+                        if (curPos < dataTail)
                         {
                             retVal = true;
                         }   // end if curPos < dataEnd
@@ -75,11 +74,11 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.Common
                     else
                     {
                         // wrapping still could occur so that the enumeration could end on either side of the break
-                        if (cur < upperBoundary)
+                        if (curPos < upperBoundary)
                         {
                             retVal = true;
                         }   // still in the upper section of the data
-                        else if (cur == upperBoundary)
+                        else if (curPos == upperBoundary)
                         {
                             // At the upper boundary, a tail equal to the lower boundary means no
                             // byte lies past the wrap to move to, so the enumeration counts as
@@ -97,7 +96,7 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.Common
                 } // end if wrapping will occur
                 else
                 {
-                    if (cur < dataTail)
+                    if (curPos < dataTail)
                     {
                         retVal = true;
                     }   // end if curPos < dataEnd
